@@ -190,7 +190,7 @@ namespace Heart2
                 {
                     tab2_3.nSubG = 1;
                     tab2_3.n体重縦幅 = mainWindow.profile.ReadInt("グラフ", "体重縦幅", "9");
-                    tab2_3.n体重下端 = mainWindow.profile.ReadInt("グラフ", "体重下端", "6");
+                    tab2_3.n体重下端 = mainWindow.profile.ReadInt("グラフ", "体重下端", "120");
                     if (mainWindow.profile.ReadBool("サブ", "BMI表示", true))
                     {
                         tab2_3.BMI表示 = mainWindow.profile.ReadBool("グラフ", "BMI表示", true);

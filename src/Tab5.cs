@@ -103,6 +103,7 @@ namespace Heart2
 				{	// NGの場合は本日までの最新版に
 					this.dayTracker.rp = i - n期間 + 1;	
 				}
+				this.dayTracker.IntialSet();
 				
 				this.tab5_1.startRp = this.dayTracker.rp;
 				this.tab5_1.s1 = this.mainWindow.BloodPresserLog.logList[this.dayTracker.rp].day.AddDays(-1);
@@ -181,6 +182,7 @@ namespace Heart2
 				else
 				{
 					this.tab5_3.nSubG = 2;
+					this.tab5_3.n平均日数 = (int) this.dayTracker.slider2.Value;
 					// 体重初期化
 					this.tab5_3.n体重縦幅 = this.mainWindow.profile.ReadInt("グラフ2", "その他縦幅", "9");
 					this.tab5_3.n体重下端 = this.mainWindow.profile.ReadInt("グラフ2", "その他下端", "6");

@@ -9,7 +9,7 @@ namespace Heart2
     public partial class Tab5_2 : UserControl
     {
         public int nSubG = 1;  // 1人表示=1, 複数人表示=0
-        public void Display()
+        public virtual void Display()
 		{
             if (0 == nSubG)
                 Display2();         // 複数人表示

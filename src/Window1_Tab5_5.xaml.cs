@@ -206,6 +206,18 @@ namespace Heart2
             socket = null;
             Close();
         }
+        // ファイルから読んだ行（TYPE1 の形式）を取り込み、変更した日数を返す
+        internal static int CsvToLog(MainWindow mainWindow, string[] lines)
+        {
+            mainWindowS = mainWindow;
+            top = mainWindow.BloodPresserLog.logList[0].day;
+            btn = mainWindow.today.AddDays(1).AddSeconds(-1);
+            socType = 0;
+            cnt1 = 0;
+            cnt2 = 0;
+            foreach (string line in lines) CsvToRec(line);
+            return cnt2;
+        }
         static private void CsvToRec(string line)
         {
             string[] tips = line.TrimEnd('\n').Split(',');

@@ -401,7 +401,7 @@ namespace Heart2
             {
                 hold = startRp + i;
                 if (hold < 0 || mainWindow.BloodPresserLog.logList.Count <= hold) continue;
-                DC = mainWindow.BloodPresserLog.logList[hold];
+                DC = Day(hold);
                 if (DC.IsEmpty || DC.day < s1 || DC.day > s2) continue;
                 // A reading of 0 means not recorded. That point is left out, and the line joins
                 // straight across the gap.
@@ -458,7 +458,7 @@ namespace Heart2
             {
                 hold = startRp + i;
                 if (hold < 0 || mainWindow.BloodPresserLog.logList.Count <= hold) continue;
-                DC = mainWindow.BloodPresserLog.logList[hold];
+                DC = Day(hold);
                 if (DC.IsEmpty || DC.day < s1 || DC.day > s2) continue;
                 DC.Get朝Data(out int n最高, out int n最低, out int n脈拍);
                 {
@@ -503,7 +503,7 @@ namespace Heart2
                 hold = startRp + i;
                 if (hold < 0) return;
                 if (mainWindow.BloodPresserLog.logList.Count <= hold) continue;
-                DC = mainWindow.BloodPresserLog.logList[hold];
+                DC = Day(hold);
                 if (DC.IsEmpty || DC.day < s1 || DC.day > s2) continue;
                 DC.Get朝Data(out int n最高, out int n最低, out int n脈拍);
                 {
@@ -561,7 +561,7 @@ namespace Heart2
             {
                 hold = startRp + i;
                 if (hold < 0 || mainWindow.BloodPresserLog.logList.Count <= hold) continue;
-                DC = mainWindow.BloodPresserLog.logList[hold];
+                DC = Day(hold);
                 if (DC.IsEmpty || DC.day < s1 || DC.day > s2) continue;
                 DC.Get朝Data(out int n最高, out int n最低, out int n脈拍);
                 {
@@ -636,7 +636,7 @@ namespace Heart2
             {
                 hold = startRp + i;
                 if (hold < 0 || mainWindow.BloodPresserLog.logList.Count <= hold) continue;
-                DC = mainWindow.BloodPresserLog.logList[hold];
+                DC = Day(hold);
                 if (DC.IsEmpty || DC.day < s1 || DC.day > s2) continue;
                 DC.Get朝Data(out int n最高, out int n最低, out int n脈拍);
                 {
@@ -698,7 +698,7 @@ namespace Heart2
 
                 if (hold < 0) return;
                 if (mainWindow.BloodPresserLog.logList.Count <= hold) continue;
-                DC = mainWindow.BloodPresserLog.logList[hold];
+                DC = Day(hold);
                 if (DC.IsEmpty || DC.day < s1 || DC.day > s2) continue;
                 DC.Get朝Data(out int n最高, out int n最低, out int n脈拍);
                 {
@@ -905,6 +905,11 @@ namespace Heart2
                 }
             }
         }
+        // 表示する日のデータ（Tab5_1 は平均したデータを返す）
+        protected virtual DailyClass Day(int rp)
+        {
+            return mainWindow.BloodPresserLog.logList[rp];
+        }
         // 移動平均
         private void MoveingAVG(Canvas canvas, double wx, double wy)
         {
@@ -1036,13 +1041,13 @@ namespace Heart2
             {
                 hold = startRp + i;
                 if (hold < 0 || mainWindow.BloodPresserLog.logList.Count <= hold) continue;
-                DC = mainWindow.BloodPresserLog.logList[hold];
+                DC = Day(hold);
                 if (DC.IsEmpty || DC.day < s1 || DC.day > s2) continue;
                 wrk1 = 0; wrk2 = 0; wrk3 = 0;
                 for (int j = 0; j < 1; j++)
                 {
                     if (hold < 0) break;
-                    DC = mainWindow.BloodPresserLog.logList[hold];
+                    DC = Day(hold);
                     if (DC.IsEmpty) continue;  // データがない場合、
                     DC.Get朝Data(out int nHighBp, out int nLowBp, out int nPulse);
                     {
