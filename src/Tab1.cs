@@ -215,10 +215,13 @@ namespace Heart2
                 button3.Visibility = Visibility.Hidden;
             }
 
-            // アラームタイマー
+            // アラームタイマー（再読み込みで作り直すと、動作中のタイマーが二重に数える）
+            if (dispatcherTimer == null)
+            {
             dispatcherTimer = new System.Windows.Threading.DispatcherTimer(System.Windows.Threading.DispatcherPriority.Normal);
             dispatcherTimer.Interval = new TimeSpan(0, 0, 1);
             dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
+            }
 
         }
 
@@ -567,7 +570,7 @@ namespace Heart2
         // タイマー
         private void Button4_Click(object sender, RoutedEventArgs e)
         {
-            Tab1_7 t = new Tab1_7();
+            Tab3_7 t = new Tab3_7();
             t.mTab1 = this;
             t.Owner = mainWindow;
             t.mainWindow = mainWindow;

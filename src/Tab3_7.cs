@@ -11,7 +11,7 @@ namespace Heart2
     {
         public MainWindow mainWindow;
 
-        public Tab3 mTab1;
+        public Tab1 mTab1;
 
         /// <summary>
         /// Only refreshes this window every 300 ms. The countdown itself is held in mTab1.
