@@ -195,10 +195,10 @@ namespace Heart2 {
                 for (int jj = se2 ; jj < n血圧横幅2 * 5 ; jj += 2) {
                     int wk1;
                     wk1 = ii + n下端1 * 5;
-                    if (wk1 <= 250 && wk1 >= 0) {
+                    if (wk1 < 249 && wk1 >= 0) {
                         int wk2;
                         wk2 = jj + n下端2 * 5;
-                        if (wk2 <= 250 && wk2 >= 0) {
+                        if (wk2 < 249 && wk2 >= 0) {
                             int wk3;
                             // Each cell sums a 2x2 block of mmHg values; darker blue means more
                             // readings, and 5 or more uses the darkest shade.

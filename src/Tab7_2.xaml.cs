@@ -54,7 +54,6 @@ namespace Heart2 {
             tab7_01.n横幅 = 横幅;
             // The handlers return early while flag is 0, so these Value and Maximum assignments do
             // not write the settings back or move the bottom edge on the first load.
-            scaleTracker1.Value = 横幅;
             // The scale is counted in steps of five units. n1 rounds the largest value up and n2
             // rounds the smallest down. For example, Max 142 gives n1 = 29 and Min 63 gives n2 =
             // 12, so the slider spans 17 steps.
@@ -65,6 +64,7 @@ namespace Heart2 {
 
             int n2 = MainWindow.cs最高血圧.Min / 5;
             scaleTracker1.Maximum = n1 - n2;
+            scaleTracker1.Value = 横幅;
             tab7_01.n下端 = 下端;
             tab7_01.ReCal();
             tab7_01.Display();

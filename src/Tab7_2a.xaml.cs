@@ -285,10 +285,10 @@ namespace Heart2
 			int hi, low, pls;
 			int[] total=new int[3];
 			int[] cnt=new int[3];
-			// Reads n日数 entries in a row from logList starting at startRp; the caller has to keep
-			// startRp + n日数 inside the list.
+			// Reads n日数+1 entries in a row from logList starting at startRp, the range the tab's
+			// label shows; the caller has to keep startRp + n日数 inside the list.
 			int itm = startRp;
-			for(int i=0;i<n日数;i++)
+			for(int i=0;i<=n日数;i++)
 			{
 				DailyClass d2 = mainWindow.BloodPresserLog.logList[itm];
 				// 朝

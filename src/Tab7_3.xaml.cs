@@ -49,13 +49,13 @@ namespace Heart2
 			tab7_01.n日数 = n日数;
 			tab7_01.avgFlag = avg;
 			tab7_01.n横幅 = x1;
-			scaleTracker1.Value = x1;
 			//---
 			int nx = 32, ny = 12;
 			// The nx count of value steps gains one when cs最高血圧.Max is not a multiple of 5; the
 			// tracker maximum is that count less the lowest start of 12.
 			if((MainWindow.cs最高血圧.Max % 5) != 0) nx++;
 			scaleTracker1.Maximum = nx - ny;
+			scaleTracker1.Value = x1;
 			//--- 
 			tab7_01.n下端 = y1;
 			tab7_01.ReCal();

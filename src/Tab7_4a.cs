@@ -124,7 +124,7 @@ namespace Heart2
             int[,] cnt = new int[3, 4];     //0=3回データ数　1=目標より小さい　2=目標　3=目標より大きい
 
             int reportIdx = startRp;
-            for (int i = 0; i < n日数; i++)
+            for (int i = 0; i <= n日数; i++)
             {
                 // Each day adds to the counts of all three slots. The three out values are picked
                 // by t_time as 1, 2 and 3 in that order.
