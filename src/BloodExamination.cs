@@ -717,4 +717,12 @@ namespace Heart2
 	}
 
 
+
+    // 検査結果の色（検査データに保存する値）
+    public enum ExamColor1
+    {
+        無し = 0,
+        黄色 = 1,
+        赤色 = 2,
+    }
 }

@@ -6,8 +6,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Data;
-using Heart2.classes;
-using SQLiteSample;
 using System.Windows.Xps;
 namespace Heart2
 {
@@ -127,7 +125,7 @@ namespace Heart2
                     // The paginator page size is set from each sheet's canvas before the page is
                     // added, so A4 and B5 layouts keep their own dimensions.
                     doc.DocumentPaginator.PageSize = new Size(cnv1.Width, cnv1.Height);
-                    FixedPage fp1 = PrintClass.CreatePage(nPrintMethod, cnv1, adjustX, adjustY);
+                    PageContent fp1 = PrintClass.CreatePage(nPrintMethod, cnv1, adjustX, adjustY);
                     doc.Pages.Add(fp1); doc.Name = "日記データ";
                     // Each layout window is used only as a container for its canvas. It is closed
                     // once its page has been created.
@@ -159,7 +157,7 @@ namespace Heart2
                         cnv1 = dlg.Cvs1;
                         cnv1.Height = dlg.Height; cnv1.Width = dlg.Width;
                         doc.DocumentPaginator.PageSize = new Size(cnv1.Width, cnv1.Height);
-                        FixedPage fp = PrintClass.CreatePage(nPrintMethod, cnv1, adjustX, adjustY);
+                        PageContent fp = PrintClass.CreatePage(nPrintMethod, cnv1, adjustX, adjustY);
                         doc.Pages.Add(fp); doc.Name = "日記データ";
                         dlg.Close();
                         if (ss != 2)
@@ -186,7 +184,7 @@ namespace Heart2
                             cnv1 = dlg.Cvs1;
                             cnv1.Height = dlg.Height; cnv1.Width = dlg.Width;
                             doc.DocumentPaginator.PageSize = new Size(cnv1.Width, cnv1.Height);
-                            FixedPage fp3 = PrintClass.CreatePage(nPrintMethod, cnv1, adjustX, adjustY);
+                            PageContent fp3 = PrintClass.CreatePage(nPrintMethod, cnv1, adjustX, adjustY);
                             doc.Pages.Add(fp3); doc.Name = "日記データ";
                             dlg.Close();
                             if (ss != 3)
@@ -219,7 +217,7 @@ namespace Heart2
                                 cnv1 = dlg.Cvs1;
                                 cnv1.Height = dlg.Height; cnv1.Width = dlg.Width;
                                 doc.DocumentPaginator.PageSize = new Size(cnv1.Width, cnv1.Height);
-                                FixedPage fp4 = PrintClass.CreatePage(nPrintMethod, cnv1, adjustX, adjustY);
+                                PageContent fp4 = PrintClass.CreatePage(nPrintMethod, cnv1, adjustX, adjustY);
                                 doc.Pages.Add(fp4); doc.Name = "日記データ";
                                 dlg.Close();
                             }

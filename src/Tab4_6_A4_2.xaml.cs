@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Printing;
 
 using System.Windows.Automation;
 using System.Windows.Automation.Peers;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows.Shapes;
-using System.Windows.Printing;
 using System.Windows.Automation;
 using System.Windows.Automation.Peers;
 

@@ -35,7 +35,7 @@ namespace Heart2
             // the owner waiting with no visible window.
             uint excl_style = 0x00020000;   // WS_MINIMIZEBOX
             style = style & (~excl_style);
-            Win32Class.SetWindowLong(h, Win32Class.GWL_STYLE, (int)style);
+            Win32Class.SetWindowLong(h, Win32Class.GWL_STYLE, style);
 
             // 保存しておいたウインドウ位置を復帰させる
             string s = mainWindow.profile.ReadString("印刷", "ウィンドウ位置A", "");
