@@ -428,10 +428,12 @@ namespace Heart2
                         {
                             be.ExamData[i].data[j + 1] = be.ExamData[i].data[j];
                             be.ExamData[i].color[j + 1] = be.ExamData[i].color[j];
+                            be.ExamData[i].sub[j + 1] = be.ExamData[i].sub[j];
                         }
-                        // The new item starts with no result and no highlight on every date.
+                        // The new item starts with no result, note or highlight on every date.
                         be.ExamData[i].data[a] = "";
                         be.ExamData[i].color[a] = 0;
+                        be.ExamData[i].sub[a] = "";
                     }
 
                     MakeData();
@@ -488,6 +490,7 @@ namespace Heart2
                     {
                         be.ExamData[i].data[j] = be.ExamData[i].data[j + 1];
                         be.ExamData[i].color[j] = be.ExamData[i].color[j + 1];
+                        be.ExamData[i].sub[j] = be.ExamData[i].sub[j + 1];
                     }
                 }
                 MakeData();
@@ -583,6 +586,12 @@ namespace Heart2
                 string strTemp = be.ExamItems[a];
                 be.ExamItems[a] = be.ExamItems[a - 1];
                 be.ExamItems[a - 1] = strTemp;
+                strTemp = be.ExamReng[a];
+                be.ExamReng[a] = be.ExamReng[a - 1];
+                be.ExamReng[a - 1] = strTemp;
+                strTemp = be.ExamComment[a];
+                be.ExamComment[a] = be.ExamComment[a - 1];
+                be.ExamComment[a - 1] = strTemp;
 
                 // あったはずの記録
                 for (int i = 0; i < be.ExamData.Count; i++)
@@ -594,6 +603,10 @@ namespace Heart2
                     int colorTemp = be.ExamData[i].color[a];
                     be.ExamData[i].color[a] = be.ExamData[i].color[a - 1];
                     be.ExamData[i].color[a - 1] = colorTemp;
+
+                    strTemp = be.ExamData[i].sub[a];
+                    be.ExamData[i].sub[a] = be.ExamData[i].sub[a - 1];
+                    be.ExamData[i].sub[a - 1] = strTemp;
                 }
                 MakeData();
                 be.Save(mainWindow.documentPath);
@@ -640,6 +653,12 @@ namespace Heart2
                 string strTemp = be.ExamItems[a];
                 be.ExamItems[a] = be.ExamItems[a + 1];
                 be.ExamItems[a + 1] = strTemp;
+                strTemp = be.ExamReng[a];
+                be.ExamReng[a] = be.ExamReng[a + 1];
+                be.ExamReng[a + 1] = strTemp;
+                strTemp = be.ExamComment[a];
+                be.ExamComment[a] = be.ExamComment[a + 1];
+                be.ExamComment[a + 1] = strTemp;
 
                 // あったはずの記録
                 for (int i = 0; i < be.ExamData.Count; i++)
@@ -651,6 +670,10 @@ namespace Heart2
                     int colorTemp = be.ExamData[i].color[a];
                     be.ExamData[i].color[a] = be.ExamData[i].color[a + 1];
                     be.ExamData[i].color[a + 1] = colorTemp;
+
+                    strTemp = be.ExamData[i].sub[a];
+                    be.ExamData[i].sub[a] = be.ExamData[i].sub[a + 1];
+                    be.ExamData[i].sub[a + 1] = strTemp;
                 }
                 MakeData();
                 be.Save(mainWindow.documentPath);
