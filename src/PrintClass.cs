@@ -100,10 +100,8 @@ namespace Heart2
         // 位置調整を付けて印刷する（位置調整はページに入っている）
         public void PrintExec(DocumentViewer dv, int paper, int landscape, Point offset)
         {
-            PrintDialog dlg = new PrintDialog();
-            dlg.PrintTicket = Ticket(dlg.PrintTicket, paper, landscape);
-            if (dlg.ShowDialog() != true) return;
-            dlg.PrintDocument(dv.Document.DocumentPaginator, Title(dv));
+            string printerName = "";
+            PrintExec(dv, ref printerName, paper, landscape);
         }
 
         // XPS ファイルに保存する
