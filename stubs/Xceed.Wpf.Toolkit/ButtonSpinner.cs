@@ -30,20 +30,15 @@ namespace Xceed.Wpf.Toolkit
 
         public ButtonSpinner()
         {
-            var grid = new FrameworkElementFactory(typeof(Grid));
-            var c0 = new FrameworkElementFactory(typeof(ColumnDefinition));
-            var c1 = new FrameworkElementFactory(typeof(ColumnDefinition));
-            c1.SetValue(ColumnDefinition.WidthProperty, GridLength.Auto);
-            grid.AppendChild(c0);
-            grid.AppendChild(c1);
-            grid.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
+            var panel = new FrameworkElementFactory(typeof(DockPanel));
             var buttons = new FrameworkElementFactory(typeof(UniformGrid));
             buttons.SetValue(UniformGrid.ColumnsProperty, 1);
-            buttons.SetValue(Grid.ColumnProperty, 1);
+            buttons.SetValue(DockPanel.DockProperty, Dock.Right);
             buttons.AppendChild(Button("PART_IncreaseButton", "▲"));
             buttons.AppendChild(Button("PART_DecreaseButton", "▼"));
-            grid.AppendChild(buttons);
-            Template = new ControlTemplate(typeof(ButtonSpinner)) { VisualTree = grid };
+            panel.AppendChild(buttons);
+            panel.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
+            Template = new ControlTemplate(typeof(ButtonSpinner)) { VisualTree = panel };
         }
 
         static FrameworkElementFactory Button(string name, string text)
