@@ -218,9 +218,9 @@ namespace Heart2
             // アラームタイマー（再読み込みで作り直すと、動作中のタイマーが二重に数える）
             if (dispatcherTimer == null)
             {
-            dispatcherTimer = new System.Windows.Threading.DispatcherTimer(System.Windows.Threading.DispatcherPriority.Normal);
-            dispatcherTimer.Interval = new TimeSpan(0, 0, 1);
-            dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
+                dispatcherTimer = new System.Windows.Threading.DispatcherTimer(System.Windows.Threading.DispatcherPriority.Normal);
+                dispatcherTimer.Interval = new TimeSpan(0, 0, 1);
+                dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
             }
 
         }

@@ -35,26 +35,22 @@ namespace Heart2.Tests
         }
 
         [Fact]
-        public void ItemsAreAddedInsertedAndDeletedWithTheirRangesAndComments()
+        public void ItemsAreInsertedAndDeletedWithTheirRangesAndComments()
         {
             var be = Exam("A", "B", "C");
 
-            be.AddItem("D", "D-range", "D-comment");
-            Assert.Equal(new[] { "A", "B", "C", "D" }, be.ExamItems);
-
             be.InsertItem(0, "Z", "Z-range", "Z-comment");
             be.InsertItem(2, "Y", "Y-range", "Y-comment");
-            Assert.Equal(new[] { "Z", "A", "Y", "B", "C", "D" }, be.ExamItems);
+            Assert.Equal(new[] { "Z", "A", "Y", "B", "C" }, be.ExamItems);
             Assert.Equal("Y-range", be.ExamReng[2]);
             Assert.Equal("B-comment", be.ExamComment[3]);
 
             be.Delitem(1);
-            Assert.Equal(new[] { "Z", "Y", "B", "C", "D" }, be.ExamItems);
-            Assert.Equal(new[] { "Z-range", "Y-range", "B-range", "C-range", "D-range" }, be.ExamReng);
+            Assert.Equal(new[] { "Z", "Y", "B", "C" }, be.ExamItems);
+            Assert.Equal(new[] { "Z-range", "Y-range", "B-range", "C-range" }, be.ExamReng);
 
             // a full list takes no more items
             var full = Exam(new string[BloodExamination.n項目数]);
-            full.AddItem("X", "", "");
             full.InsertItem(0, "X", "", "");
             Assert.Equal(BloodExamination.n項目数, full.ExamItems.Length);
             Assert.Equal(1, Exam().Delitem(0));

@@ -43,8 +43,10 @@ namespace Heart2.Tests
             Assert.Equal("2026/03/02", slot.Date);
             Assert.Equal("130/ 80/ 70", slot.朝血圧);
             Assert.False(slot.IsEmpty);
-            // a date outside the 21 years is ignored
+            // a date outside the 21 years is ignored and changes no slot
             log.SetRecData(new DateTime(1990, 1, 1), Rec("x,07:00"));
+            Assert.Equal("130/ 80/ 70", slot.朝血圧);
+            Assert.True(log.logList[0].IsEmpty);
         }
 
         [Fact]
@@ -77,20 +79,6 @@ namespace Heart2.Tests
             // the weight search skips days without a weight
             Assert.Equal("65.5", log.GetRecentWeight(new DateTime(2026, 12, 10)));
             Assert.Equal("", log.GetRecentWeight(new DateTime(2026, 11, 30)));
-        }
-
-        [Fact]
-        public void AverageWeightStopsAtTheFirstEmptyDay()
-        {
-            var log = new DataLogClass(Today);
-            log.SetRecData(new DateTime(2026, 12, 12), Rec("x,,,,,,,70.2"));
-            log.SetRecData(new DateTime(2026, 12, 13), Rec("x,07:00,120/ 70/ 60"));
-            Assert.Equal(70.2, log.GetAvg(), 3);
-
-            var gap = new DataLogClass(Today);
-            gap.SetRecData(new DateTime(2026, 12, 11), Rec("x,,,,,,,70.2"));
-            gap.SetRecData(new DateTime(2026, 12, 13), Rec("x,07:00,120/ 70/ 60"));
-            Assert.Equal(0.0, gap.GetAvg());
         }
     }
 

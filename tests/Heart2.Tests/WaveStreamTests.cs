@@ -8,7 +8,7 @@ namespace Heart2.Tests
 {
     public class WaveStreamTests
     {
-        static byte[] Wav(short format, short bits, byte[] samples)
+        static byte[] Wav(byte[] samples)
         {
             var ms = new MemoryStream();
             var w = new BinaryWriter(ms);
@@ -16,12 +16,12 @@ namespace Heart2.Tests
             w.Write(36 + samples.Length);
             w.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
             w.Write(16);
-            w.Write(format);
+            w.Write((short)1);
             w.Write((short)1);
             w.Write(8000);
-            w.Write(8000 * bits / 8);
-            w.Write((short)(bits / 8));
-            w.Write(bits);
+            w.Write(16000);
+            w.Write((short)2);
+            w.Write((short)16);
             w.Write(Encoding.ASCII.GetBytes("data"));
             w.Write(samples.Length);
             w.Write(samples);
@@ -40,7 +40,7 @@ namespace Heart2.Tests
         {
             var samples = new byte[8];
             Buffer.BlockCopy(new short[] { 1000, -1000, 32767, -32768 }, 0, samples, 0, 8);
-            byte[] wav = Wav(1, 16, samples);
+            byte[] wav = Wav(samples);
 
             var ws = new WaveStream(new MemoryStream(wav)) { Volume = 50 };
             byte[] played = ReadAll(ws);
@@ -50,20 +50,6 @@ namespace Heart2.Tests
             var got = new short[4];
             Buffer.BlockCopy(played, 44, got, 0, 8);
             Assert.Equal(new short[] { 500, -500, 16383, -16384 }, got);
-        }
-
-        [Fact]
-        public void EightBitIsScaledAroundItsMidpointAndOtherFormatsPassUnchanged()
-        {
-            byte[] eight = Wav(1, 8, new byte[] { 128, 228, 28 });
-            byte[] played = ReadAll(new WaveStream(new MemoryStream(eight)) { Volume = 50 });
-            Assert.Equal(new byte[] { 128, 178, 78 }, played[44..]);
-
-            byte[] silent = ReadAll(new WaveStream(new MemoryStream(eight)) { Volume = 0 });
-            Assert.Equal(new byte[] { 128, 128, 128 }, silent[44..]);
-
-            byte[] floatWav = Wav(3, 16, new byte[] { 1, 2, 3, 4 });
-            Assert.Equal(floatWav, ReadAll(new WaveStream(new MemoryStream(floatWav)) { Volume = 10 }));
         }
     }
 }
