@@ -10,7 +10,7 @@ namespace Heart2 {
     public class DailyClass {
         private string _日付;               //yyyy/MM/dd
 
-        public DateTime day;
+        public DateTime day { get; set; }
         public string aux1 { get; set; }
         public string aux2 { get; set; }
         public string aux3 { get; set; }

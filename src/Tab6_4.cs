@@ -707,8 +707,8 @@ namespace Heart2
             DependencyObject eve = (DependencyObject)e.OriginalSource;
             ListViewItem lvi = FindAnchestor<ListViewItem>(eve);
             Book bk = lvi.Content as Book;
-            // no is the item index set in DataGridUpdate.
-            int no = bk.no;
+            // The row's current place in lst (bk.no is only its place when the list was built).
+            int no = lst.IndexOf(bk);
             if (no < 0) return;
 
             dataEntry(no);
