@@ -274,8 +274,8 @@ namespace Heart2
                                 PageContent ser1 = PrintClass.CreatePage(nPrintMethod, cv, adjustX, adjustY);
                                 doc.Pages.Add(ser1);
                                 doc.Name = "計測データ";
-                                cp.Close();
                             }
+                            cp.Close();
 
                         }
 
@@ -507,7 +507,7 @@ namespace Heart2
                                     // gives 4 rows, and n = 10 gives -6, so the loop breaks and
                                     // pages 2-4 are skipped.
                                     k = n - 16;
-                                    if (k < 0) break;
+                                    if (k < 0) { cp.Close(); break; }
                                     if (k > 16) k = 16;
                                     DataSet3(ref cp, n2 + 16, k);
                                 }
@@ -537,7 +537,7 @@ namespace Heart2
                                 {
                                     // The third page starts at day 33 of the 64-day block.
                                     k = n - 32;
-                                    if (k < 0) break;
+                                    if (k < 0) { cp.Close(); break; }
                                     if (k > 16) k = 16;
                                     DataSet3(ref cp, n2 + 32, k);
                                 }
@@ -569,7 +569,7 @@ namespace Heart2
                                 {
                                     // The fourth page covers days 49-64 of the block.
                                     k = n - 48;
-                                    if (k < 0) break;
+                                    if (k < 0) { cp.Close(); break; }
                                     if (k > 16) k = 16;
                                     DataSet3(ref cp, n2 + 48, k);
                                 }
