@@ -389,14 +389,13 @@ namespace Heart2
 									// Colour is the first character minus '0', so a non-digit
 									// first character gives an out-of-range number rather than an
 									// error. A value field shorter than two characters leaves the
-									// item empty.
+									// value empty.
 									data.color[i] = recd[(i * 2) + 2][0] - '0';
 									data.data[i] = recd[(i * 2) + 2].Substring(1);
-									// This reads the field after the value without checking that
-									// it exists, so a row ending on a value field with no sub
-									// field would throw here.
-									data.sub[i] = recd[(i * 2) + 3];
 								}
+								// The sub field is read whenever it exists, whether or not the
+								// value field holds a value.
+								if (recd.Length > (i * 2) + 3) data.sub[i] = recd[(i * 2) + 3];
 							}
 							ExamData.Add(data);
 						}
