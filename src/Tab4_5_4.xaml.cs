@@ -71,14 +71,20 @@ namespace Heart2
       // 何枚目？
       if(sub==1)
       {
-        // The second page starts on day 17; with 16 rows it runs past month end into the next
-        // month, for example a 30-day month shows 17 to 30 then 1 and 2.
+        // The second page starts on day 17; rows past month end are left blank,
+        // for example a 30-day month shows 17 to 30 then two empty rows.
         _firstDayInMonth = _firstDayInMonth.AddDays(16);
       }
 
       // 表の書き出し
       for(int i = 0; i < 16; i++)
       {
+        // Rows past the month end keep their frame but get no date or fields.
+        if(sub == 1 && 16 + i >= days)
+        {
+          ((Tab4_5_4a)grid1.FindName("A" + (i+1).ToString())).Visibility = Visibility.Hidden;
+          continue;
+        }
         Label label = grid1.FindName("D" + (i+1).ToString()) as Label;
         if(label != null)
         {
@@ -111,8 +117,7 @@ namespace Heart2
             }
           }
         }
-        // The date advances once per row, so rows past the month end keep counting into the
-        // following month rather than stopping.
+        // The date advances once per row.
         _firstDayInMonth = _firstDayInMonth.AddDays(1);
       }
     }
