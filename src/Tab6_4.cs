@@ -538,9 +538,10 @@ namespace Heart2
                 s3 = s3.Replace(',', '_');//カンマは変更
                 lst[inx].検査説明 = s3;
                 tab6.be.ExamComment[inx] = s3;
-                // Forces SaveData inside DataGridUpdate's caller chain to treat the grid as
-                // changed.
+                // Marks the grid changed so SaveData writes its pending edits back before the
+                // grid is reloaded.
                 dirtyFlag = true;
+                SaveData(DDSel);
 
                 //表示更新
                 listView2.Items.Refresh();
@@ -626,6 +627,7 @@ namespace Heart2
             bool? flag = window.ShowDialog();
             if ((bool)flag)
                 {
+                SaveData(DDSel);    //作業データを保存
                 string s = window.memo.Text;
                 s = s.Replace('"', '\'');//ダブル超過は変更
                 // Update returns the row the edited date ends up at, which may differ from DDSel;
