@@ -35,9 +35,8 @@ namespace Heart2
         {
 			if (mainWindow == null) return;
 			dayTracker.slider1.Maximum = 6.0;
-			int rp = mainWindow.BloodPresserLog.GetListPr(mainWindow.today);
-			// Preloads the type-4 chart with a fixed 30-day window ending at today's record.
-			GType4.DataLoad(30, rp - 30, 1);
+			// Reloads the type-4 chart with the current window and averaging once DataLoad has run.
+			if (flag == 1) GType4.DataLoad(n日数, dayTracker.rp, avg);
         }
 
 		public void DataLoad()
