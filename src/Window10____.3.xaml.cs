@@ -230,6 +230,7 @@ namespace Heart2
             int value;
             if (mode == 0)
             {
+                if ((string)label01.Content == "") datHi = "";
                 datHi += dat;
                 // Keeps only the last three digits typed, so a fourth digit rolls the entry.
                 // Example: "120" then "5" becomes "205".
@@ -251,6 +252,7 @@ namespace Heart2
             }
             if (mode == 1)
             {
+                if ((string)label11.Content == "") datLow = "";
                 datLow += dat;
                 if (datLow.Length > 3)
                     datLow = datLow.Substring(datLow.Length - 3);
@@ -263,6 +265,7 @@ namespace Heart2
                 label12.Content = datLow;
                 return;
             }
+            if ((string)label21.Content == "") datPls = "";
             datPls += dat;
             if (datPls.Length > 3)
                 datPls = datPls.Substring(datPls.Length - 3);
