@@ -118,13 +118,15 @@ namespace Heart2
 
         public static void ReadCallback(IAsyncResult ar)
         {
-            if (endFlag != 0)
+            if (endFlag != 0 || socket == null)
             {
                 endFlag = 0;
                 thisWindow.Dispatcher.Invoke(() => { StatusLabel.Text = ""; button1s.Content = "再スタート"; });
             }
             else 
             { 
+              try
+              {
                 StateObject state = (StateObject)ar.AsyncState;
                 int nn = socket.EndReceive(ar);
                 if (nn > 0)
@@ -161,6 +163,11 @@ namespace Heart2
                     Send("ack\n");
                     socket.BeginReceive(state.buffer, 0, BufferSize, SocketFlags.None,new AsyncCallback(ReadCallback), state);
                 }
+              }
+              catch (Exception err)
+              {
+                thisWindow.Dispatcher.Invoke(() => { StatusLabel.Text = "error " + err.ToString(); button1s.Content = "再スタート"; });
+              }
             }
             return;
         }
