@@ -138,6 +138,9 @@ namespace Heart2
         /// </summary>
         private void downloadClient_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            // The close button cancels a running download and closes the window; the cancelled
+            // download, which may also report an error, then neither restores nor retries it.
+            if (!this.IsVisible) return;
             this.stopWatch.Stop();
 
             button1.IsEnabled = true;
