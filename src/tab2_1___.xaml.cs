@@ -501,7 +501,7 @@ namespace Heart2
             for (int i = -1; i <= n日数; i++)
             {
                 hold = startRp + i;
-                if (hold < 0) return;
+                if (hold < 0) continue;
                 if (mainWindow.BloodPresserLog.logList.Count <= hold) continue;
                 DC = Day(hold);
                 if (DC.IsEmpty || DC.day < s1 || DC.day > s2) continue;
@@ -696,7 +696,7 @@ namespace Heart2
             {
                 hold = startRp + i;
 
-                if (hold < 0) return;
+                if (hold < 0) continue;
                 if (mainWindow.BloodPresserLog.logList.Count <= hold) continue;
                 DC = Day(hold);
                 if (DC.IsEmpty || DC.day < s1 || DC.day > s2) continue;
