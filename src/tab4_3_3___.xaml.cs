@@ -771,6 +771,8 @@ namespace Heart2
                 ccnt1[i] = 0;
                 ccnt2[i] = 0;
             }
+            // A later page that starts past the log gets no title, averages or rows.
+            if (mainWindow.BloodPresserLog.logList.Count <= rp) return;
             a1 = (dlg).tab1_2p;
             a1.mainWindow = mainWindow;
             if (f月別 == false)
@@ -799,11 +801,11 @@ namespace Heart2
             }
 
 
-            // rp + cnt - 1 must be a valid log index. dt1 and dt2 are the first and last days this
-            // page would cover.
+            // dt1 and dt2 are the first and last days this page would cover, the last no later
+            // than the log's last entry.
             tp = mainWindow.BloodPresserLog.logList[rp];
             DateTime dt1 = tp.day;
-            tp = mainWindow.BloodPresserLog.logList[rp + cnt - 1];
+            tp = mainWindow.BloodPresserLog.logList[Math.Min(rp + cnt, mainWindow.BloodPresserLog.logList.Count) - 1];
             DateTime dt2 = tp.day;
             String s1;
             Object fe;
@@ -864,7 +866,7 @@ namespace Heart2
             {
                 dt2 = dt1;
                 s1 = "";
-                tp = mainWindow.BloodPresserLog.logList[rp + cnt];
+                tp = mainWindow.BloodPresserLog.logList[Math.Min(rp + cnt, mainWindow.BloodPresserLog.logList.Count - 1)];
                 s1 = dt1.ToString("yyyy年MM月");
             }
             else if ((dt1.Year == dt2.Year) && (dt1.Month == dt2.Month))
@@ -1632,6 +1634,10 @@ namespace Heart2
                 ccnt1[i] = 0;
                 ccnt2[i] = 0;
             }
+            // If the start index lies past the log, no title, averages, frames or rows are drawn.
+            // This happens for a later page that starts beyond the data; one that runs beyond it
+            // takes the last entry as its title's end.
+            if (mainWindow.BloodPresserLog.logList.Count <= rp) return;
             a1 = (dlg).tab1_2p;
             a1.mainWindow = mainWindow;
             if (f月別 == false)
@@ -1661,7 +1667,7 @@ namespace Heart2
 
             tp = mainWindow.BloodPresserLog.logList[rp];
             DateTime dt1 = tp.day;
-            tp = mainWindow.BloodPresserLog.logList[rp + cnt - 1];
+            tp = mainWindow.BloodPresserLog.logList[Math.Min(rp + cnt, mainWindow.BloodPresserLog.logList.Count) - 1];
             DateTime dt2 = tp.day;
             String s1;
             Object fe;
@@ -1714,7 +1720,7 @@ namespace Heart2
                 s1 = "";
                 // Month mode titles the page through the day at rp + cnt when that day is still
                 // within the range.
-                tp = mainWindow.BloodPresserLog.logList[rp + cnt];
+                tp = mainWindow.BloodPresserLog.logList[Math.Min(rp + cnt, mainWindow.BloodPresserLog.logList.Count - 1)];
                 if (tp.day <= dlg.s2)
                 {
                     dt2 = tp.day;
@@ -1730,9 +1736,6 @@ namespace Heart2
             }
             SetText(grd1, "textBlock3", s1);
 
-            // If the start index lies past the log, no frames or rows are drawn. This happens for
-            // a second page that starts beyond the data.
-            if (mainWindow.BloodPresserLog.logList.Count <= rp) return;
             // All 16 day frames are drawn even when fewer days are filled.
             for (int j = 0; j < 16; j++)
             {
