@@ -201,8 +201,7 @@ namespace Heart2 {
             // new digit. Hours "23" then "4" gives "34", over 23, so "4". Minutes "5" then "7"
             // gives "57".
             if (mode == 0) {
-                datHH = (string)label01.Content;
-                datHH = datHH + dat1;
+                datHH = (string)label01.Content + dat1;
                 if (datHH.Length > 2) {
                     datHH = datHH.Substring(datHH.Length - 2);
                 }
@@ -213,8 +212,7 @@ namespace Heart2 {
                 label01.Content = datHH;
                 label02.Content = datHH;
             } else {
-                datMM = (string)label11.Content;
-                datMM = datMM + dat1;
+                datMM = (string)label11.Content + dat1;
                 if (datMM.Length > 2) {
                     datMM = datMM.Substring(datMM.Length - 2);
                 }
