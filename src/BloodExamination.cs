@@ -118,10 +118,10 @@ namespace Heart2
 			};
 
 
-			string[] tmi = new string[210];
-			string[] rng = new string[210];
-			string[] cmt = new string[210];
-			for (int i = 0; i < 210; i++)
+			string[] tmi = new string[n項目数];
+			string[] rng = new string[n項目数];
+			string[] cmt = new string[n項目数];
+			for (int i = 0; i < n項目数; i++)
 			{
 				tmi[i] = "";
 				rng[i] = "";

@@ -380,7 +380,7 @@ namespace Heart2
                 MessageBox.Show("検査項目を追加する位置をクリックしてください。", "項目追加", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
                 }
-            if (lst.Count >= 210)
+            if (lst.Count >= BloodExamination.n項目数)
             	{
             	MessageBox.Show("検査項目が満杯で追加できません。", "項目追加", MessageBoxButton.OK, MessageBoxImage.Error);
             	return;

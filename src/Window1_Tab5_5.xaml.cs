@@ -401,7 +401,7 @@ namespace Heart2
 
         public class StateObject
         {
-            public byte[] buffer = new byte[1024];
+            public byte[] buffer = new byte[BufferSize];
         }
     }
 }

@@ -385,7 +385,7 @@ namespace Heart2
             }
             // Data arrays are shifted up to index 209, so at most 210 items fit. Inserting one
             // more would push the last item out.
-            if (dataGrid.Items.Count >= 210)
+            if (dataGrid.Items.Count >= BloodExamination.n項目数)
             {
                 MessageBox.Show("検査項目が満杯で追加できません。", "項目追加", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
