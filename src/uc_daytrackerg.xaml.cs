@@ -164,7 +164,8 @@ namespace Heart2 {
             TimeSpan ts = dd - (DateTime)dt;
             rp += ts.Days;
             // The result is clamped so the span still fits. This clamp sets rp + span*31 one above
-            // recMax, which is the value the forward check at 285 and 332 rejects.
+            // recMax, the latest window the graph tab opens with, which the forward checks above
+            // then refuse to pass.
             if (rp + (_span * 31) > recMax)
                 rp = recMax - (_span * 31) + 1;
             DateSet(rp, label1);
