@@ -866,7 +866,6 @@ namespace Heart2
             {
                 dt2 = dt1;
                 s1 = "";
-                tp = mainWindow.BloodPresserLog.logList[Math.Min(rp + cnt, mainWindow.BloodPresserLog.logList.Count - 1)];
                 s1 = dt1.ToString("yyyy年MM月");
             }
             else if ((dt1.Year == dt2.Year) && (dt1.Month == dt2.Month))
