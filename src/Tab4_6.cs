@@ -90,13 +90,13 @@ namespace Heart2
 
                     if (!f月別)
                     {
-                        // ss is how many 8-day sheets this page's days need: under 8 days gives 1
-                        // sheet, under 16 gives 2, under 24 gives 3, and otherwise 4. It is also
+                        // ss is how many 8-day sheets this page's days need: up to 8 days gives 1
+                        // sheet, up to 16 gives 2, up to 24 gives 3, and otherwise 4. It is also
                         // passed as the page total shown in "pg/total".
                         ss = 4;
-                        if (smax < 8) ss = 1;
-                        else if (smax < 16) ss = 2;
-                        else if (smax < 24) ss = 3;
+                        if (smax <= 8) ss = 1;
+                        else if (smax <= 16) ss = 2;
+                        else if (smax <= 24) ss = 3;
                         // Each sheet holds at most 8 rows, so the first sheet takes min(smax, 8).
                         // smax is reduced by 31 per page, so later pages size from the remaining
                         // days.

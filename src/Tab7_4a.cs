@@ -47,7 +47,7 @@ namespace Heart2
         private int targetLow;
         private int targetPls;
         /// <summary>
-        /// Index into logList of the first day. Entries startRp through startRp + n日数 - 1 must
+        /// Index into logList of the first day. Entries startRp through startRp + n日数 must
         /// exist.
         /// </summary>
         public int startRp;

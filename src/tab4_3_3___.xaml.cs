@@ -249,7 +249,7 @@ namespace Heart2
                             cp.Grd1.Children.Clear();
                             if (f月別 == false)
                             {
-                                k = n;
+                                k = n - 16;
                                 if (k > 16) k = 16;
                                 // The second page starts 16 log entries after the first.
                                 DataSet3(ref cp, n2 + 16, k);
@@ -435,10 +435,12 @@ namespace Heart2
                             if (f月別 == false)
                             {
 
-                                k = n;
-                                if (n > 31) k = 31;
+                                k = n - 31;
+                                if (k > 31) k = 31;
+                                if (k < 1) k = 1;
                                 // The second block on the sheet starts 31 log entries after the
-                                // first. It is still clipped to date1..date2 inside DataSet.
+                                // first and takes what the first left. It is still clipped to
+                                // date1..date2 inside DataSet.
                                 DataSet(ref cp, n2 + 31, k);
 
                             }
@@ -504,10 +506,10 @@ namespace Heart2
                                 if (f月別 == false)
                                 {
                                     // Days left for the second 16-day page. For example, n = 20
-                                    // gives 4 rows, and n = 10 gives -6, so the loop breaks and
+                                    // gives 4 rows, and n = 16 gives 0, so the loop breaks and
                                     // pages 2-4 are skipped.
                                     k = n - 16;
-                                    if (k < 0) { cp.Close(); break; }
+                                    if (k <= 0) { cp.Close(); break; }
                                     if (k > 16) k = 16;
                                     DataSet3(ref cp, n2 + 16, k);
                                 }
@@ -537,7 +539,7 @@ namespace Heart2
                                 {
                                     // The third page starts at day 33 of the 64-day block.
                                     k = n - 32;
-                                    if (k < 0) { cp.Close(); break; }
+                                    if (k <= 0) { cp.Close(); break; }
                                     if (k > 16) k = 16;
                                     DataSet3(ref cp, n2 + 32, k);
                                 }
@@ -569,7 +571,7 @@ namespace Heart2
                                 {
                                     // The fourth page covers days 49-64 of the block.
                                     k = n - 48;
-                                    if (k < 0) { cp.Close(); break; }
+                                    if (k <= 0) { cp.Close(); break; }
                                     if (k > 16) k = 16;
                                     DataSet3(ref cp, n2 + 48, k);
                                 }
@@ -605,13 +607,16 @@ namespace Heart2
 
                         if (f月別 == false)
                         {
+                            // The chart covers the sheet's block, 62 days for its two 31-row pages
+                            // or 64 for its four 16-row pages. The counters then move to the next
+                            // sheet.
+                            int nb = 62;
+                            if (mainWindow.f朝昼晩) nb = 64;
                             k = n;
-                            // The chart covers the whole 64-day block. The counters then move to
-                            // the next sheet.
-                            if (n > 64) k = 64;
+                            if (n > nb) k = nb;
                             DataSetG(ref g1, n2, k);
-                            n -= 64;
-                            n2 += 64;
+                            n -= nb;
+                            n2 += nb;
                         }
                         else
                         {
@@ -1417,7 +1422,8 @@ namespace Heart2
 
             }
 
-            // As in the table pages, rp + cnt - 1 must be a valid log index.
+            // Unlike the table pages, which clamp it, rp + cnt - 1 is read as it is; the callers
+            // keep it a valid log index by ending the chart within date2.
             tp = mainWindow.BloodPresserLog.logList[rp];
             DateTime dt1 = tp.day;
             tp = mainWindow.BloodPresserLog.logList[rp + cnt - 1];
