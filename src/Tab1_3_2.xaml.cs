@@ -659,10 +659,10 @@ namespace Heart2
                     }
                     // ItemsSource is reset to "" first so the AutoCompleteBox takes up the list
                     // again after the insert. The list object itself does not change, so assigning
-                    // it alone might not refresh. This reattaches the list even when checkBox10
-                    // asked for no suggestions.
+                    // it alone might not refresh. The list is reattached only when checkBox10 has
+                    // not asked for no suggestions.
                     autoCompleteBox1.ItemsSource = "";
-                    autoCompleteBox1.ItemsSource = autoCompleteList;
+                    if (checkBox10.IsChecked != true) autoCompleteBox1.ItemsSource = autoCompleteList;
                 }
                 BMIDislay();
                 return true;

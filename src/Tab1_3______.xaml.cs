@@ -637,10 +637,9 @@ namespace Heart2
 						autoCompleteList.Insert(~k, rec.コメント);
 					}
 					// The ItemsSource is cleared and then reassigned so the box picks up the
-					// inserted item. This also re-enables suggestions even when checkBox10 (auto
-					// input) had turned them off.
+					// inserted item, unless checkBox10 (auto input) has turned suggestions off.
 					autoCompleteBox1.ItemsSource = "";
-					autoCompleteBox1.ItemsSource = autoCompleteList;
+					if (checkBox10.IsChecked != true) autoCompleteBox1.ItemsSource = autoCompleteList;
 				}
 				
 				BMIDislay();

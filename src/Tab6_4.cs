@@ -637,6 +637,9 @@ namespace Heart2
 
                 //変更状態を反映
                 listView.Items.Refresh();
+                // The edited item keeps its selection at its new row, so no SelectionChanged
+                // moves DDSel there.
+                DDSel = t;
                 listView.SelectedIndex = t;
                 label1.Content = tab6.be.ExamData[t].date;
                 label2.Content = tab6.be.ExamData[t].memo;

@@ -161,10 +161,10 @@ namespace Heart2
             int.TryParse(datLow, out low);
             int.TryParse(datPls, out pls);
             // Entries that all parse to zero, including non-empty ones like "0", are treated as no
-            // reading. The fields are cleared and the dialog closes with strBP left unchanged from
-            // its previous value.
+            // reading. The fields are cleared and the dialog closes with strBP cleared as above.
             if (hi == 0 && low == 0 && pls == 0)
             {
+                strBP = "";
                 datHi = "";
                 label01.Content = datHi;
                 label02.Content = datHi;

@@ -244,11 +244,10 @@ namespace Heart2 {
 
         /// <summary>
         /// Works on the displayed value, reparsed each step so rounding does not build up; e.g.
-        /// "65" becomes "65.1". The local dat shadows the field, which keeps its typed text.
+        /// "65" becomes "65.1". dat is cleared afterwards, so the next typed digit starts afresh.
         /// </summary>
         private void RepeatButton_Click_1(object sender, RoutedEventArgs e) {
             double d;
-            string dat;
 
             dat = (string)label01.Content;
             if (!double.TryParse(dat, out d)) {
@@ -269,7 +268,6 @@ namespace Heart2 {
 
         private void RepeatButton_Click_2(object sender, RoutedEventArgs e) {
             double d;
-            string dat;
 
             dat = (string)label01.Content;
             if (!double.TryParse(dat, out d)) {
@@ -280,6 +278,7 @@ namespace Heart2 {
             // Exactly zero blanks the display, e.g. one step down from "0.1". From an empty
             // display the result is -0.1, which beeps.
             if (d == 0) {
+                dat = "";
                 label01.Content = "";
                 label02.Content = "";
                 return;

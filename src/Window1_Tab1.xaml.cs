@@ -100,14 +100,14 @@ namespace Heart2
 			//-----------------------
 
 			// グラフ種類
-			n = mainWindow.profile.ReadInt("サブ", "グラフ種類", "0");
+			n = mainWindow.profile.ReadInt("サブ", "グラフ種類", "1");
 			n %= 3;
 			Radio20.IsChecked = (n == 0);
 			Radio21.IsChecked = (n == 1);
 			Radio22.IsChecked = (n == 2);
 
 			// 長期グラフ種類
-			n = mainWindow.profile.ReadInt("サブ", "長期グラフ種類", "0");
+			n = mainWindow.profile.ReadInt("サブ", "長期グラフ種類", "1");
 			n %= 3;
 			Radio25.IsChecked = (n == 0);
 			Radio26.IsChecked = (n == 1);

@@ -48,7 +48,7 @@ namespace Heart2
             button20.IsEnabled = (nTemp == 1);
             button21.IsEnabled = (nTemp == 1);
 
-            bool tentSE = mainWindow.profile.ReadBool("サブ", "TenKey音", false);
+            bool tentSE = mainWindow.profile.ReadBool("サブ", "TenKey音", true);
             Radio6.IsChecked = false;
 			Radio7.IsChecked = false;
 			if (tentSE) Radio7.IsChecked = true; else Radio6.IsChecked = true;

@@ -242,6 +242,8 @@ namespace Heart2
                 this.Selector();
                 return;
             }
+            // A good file clears the error an earlier attempt set.
+            this.errLevel = 0;
             this.msg1 = "";
             this.msg2 = "";
 

@@ -209,6 +209,9 @@ namespace Heart2
       _span1 = (int)e.NewValue;
       rp = rptemp - _span1 * 31;
       if (rp < recMin) rp = recMin;
+      // The start month follows rp. The first ValueChanged comes inside InitializeComponent,
+      // before label1 exists.
+      if (label1 != null) DateSet(rp, label1);
 
       EventSet();
 
