@@ -16,7 +16,7 @@ namespace Heart2
   /// <summary>
   /// tab4_5_4.xaml の相互作用ロジック
   /// </summary>
-  public partial class Tab4_5_4 : Window,print_youshi
+  public partial class Tab4_5_4 : Window,print_youshi,print_youshi2
   {
     public Tab4_5_4()
     {
@@ -29,6 +29,7 @@ namespace Heart2
     public Canvas Cvs1 { get { return this.canvas1; } }
     public Grid Grd1 { get { return this.grid1; } }
     public Grid Grd2 { get { return this.grid2; } }
+    public int ItemType { get; set; } // Set by Tab4_B; this sheet does not use it.
 
     private void Window_Loaded(object sender, RoutedEventArgs e)
     {

@@ -82,10 +82,12 @@ namespace Heart2
                 }
                 else if (ListType == 2)	//３回計測用 A4 表面
                 {
+                    pw = new Tab4_5_2();
                     this.Title = "３回計測用 A4　記録用紙1";
                 }
                 else    //３回計測用 A4 裏面
                 {
+                    pw = new Tab4_5_4();
                     this.Title = "３回計測用 A4　記録用紙2";
                 }
 

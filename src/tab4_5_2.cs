@@ -12,7 +12,7 @@ namespace Heart2
     /// <summary>
     /// Tab4_5_2.xaml の相互作用ロジック
     /// </summary>
-    public partial class Tab4_5_2 : Window, print_youshi
+    public partial class Tab4_5_2 : Window, print_youshi, print_youshi2
     {
         public MainWindow mainWindow { set; get; }
         public DateTime dt { set; get; }
@@ -28,6 +28,7 @@ namespace Heart2
         {
             get { return grid2; }
         }
+        public int ItemType { get; set; } // Set by Tab4_B; this sheet does not use it.
 
         public Tab4_5_2()
         {
